@@ -1,0 +1,31 @@
+using UnityEngine;
+// Tween animation properties.
+namespace AnimationOrTween
+{
+    public enum Direction
+    {
+        Reverse = -1,
+        Toggle = 0,
+        Forward = 1,
+    }
+}
+// Tween animation properties.
+namespace AnimationOrTween
+{
+    public enum EnableCondition
+    {
+        DoNothing = 0,
+        EnableThenPlay = 1,
+    }
+}
+
+// Tween animation properties.
+namespace AnimationOrTween
+{
+    public enum DisableCondition
+    {
+        DisableAfterReverse = -1,
+        DoNotDisable = 0,
+        DisableAfterForward = 1,
+    }
+}
