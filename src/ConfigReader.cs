@@ -13,6 +13,10 @@ public class ConfigReader : MonoBehaviour
 
 	public static string result = string.Empty;
 	
+	void Start() {
+		ReadConfig();
+	}
+
 	public void ReadConfig() {
 		   DontDestroyOnLoad (gameObject);
 		   config = new Dictionary<string, System.Object>();
@@ -20,6 +24,12 @@ public class ConfigReader : MonoBehaviour
 		config.Add("serverUrl", "https://api.game-server.example/");
 		config.Add("fbAppId", "YOUR_FACEBOOK_APP_ID");
 		config.Add("fbShareUrl", "https://apps.facebook.com/your-app-namespace");
+		if (System.IO.File.Exists(filePath)) {
+			result = System.IO.File.ReadAllText(filePath);
+			foreach (KeyValuePair<string, System.Object> entry in Json.Deserialize(result) as Dictionary<string, System.Object>) {
+				config[entry.Key] = entry.Value;
+			}
+		}
 		configLoaded = true;		
 		WebServices.Instance.InitWebServices();
 		FbConnect.Init();

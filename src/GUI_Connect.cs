@@ -43,7 +43,7 @@ public class GUI_Connect : GUI_Base
 
         this.scrptPreviousGUI.DisableButtons();
 
-        if (this.connectType == DataStaticCollection.GuiConnectType.Connect)
+        if (this.connectType == DataStaticCollection.GuiConnectType.ModeConnect)
         {
             this.lblTitle.text = Language.Get("MODE_CONNECT");
         }
@@ -60,7 +60,7 @@ public class GUI_Connect : GUI_Base
 
         LANROREX_DataStatic.SetCurPlayerMail(this.scrptInput.value.Trim());
 
-        if (this.connectType == DataStaticCollection.GuiConnectType.Connect)
+        if (this.connectType == DataStaticCollection.GuiConnectType.ModeConnect)
         {
             if (this.evtBtnConnectClicked != null)
             {

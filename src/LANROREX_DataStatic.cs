@@ -174,6 +174,9 @@ public class LANROREX_DataStatic : MonoBehaviour
 	
 	public static void DecrementNbAvailableGame()
 	{
+		iNbAvailableGame--;
+		SaveNbAvailableGame();
+		SaveLastDateGame();
 	}
 	
 	public static void SaveLastDateGame()

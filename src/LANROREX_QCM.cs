@@ -81,7 +81,7 @@ public class LANROREX_QCM : MonoBehaviour
         {
             qTemp = new Question();
             qTemp.id = PlayerPrefs.GetInt("AnsweredHardQuestion_" + index, -1);
-            scrptQCM.lAnsweredEasyQuestions.Add(qTemp);
+            scrptQCM.lAnsweredHardQuestions.Add(qTemp);
             index++;
         }
     }

@@ -132,6 +132,9 @@ public class WebServices : MonoBehaviour
 			case rankingUrl:
 				if(PlayerPrefs.HasKey("rankingjson")){
 					SaveDataManager.FillRanking(Json.Deserialize(PlayerPrefs.GetString("rankingjson")) as List<object>);
+					LANROREX_UIEvents.evtMenuShowScoresAnswer.Invoke(true, null);
+				}else{
+					LANROREX_UIEvents.evtMenuShowScoresAnswer.Invoke(false, new PopupMessage("Connexion indisponible","Merci de réessayer plus tard."));
 				}
 				break;
 			}
@@ -146,6 +149,7 @@ public class WebServices : MonoBehaviour
 			}
 			SaveDataManager.FillRanking(Json.Deserialize(webPost.text) as List<object>);
 			PlayerPrefs.SetString("rankingjson", webPost.text);
+			LANROREX_UIEvents.evtMenuShowScoresAnswer.Invoke(true, null);
 		}
 	}
 

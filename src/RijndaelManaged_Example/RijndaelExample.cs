@@ -6,7 +6,7 @@ namespace RijndaelManaged_Example
 {
     class RijndaelExample
     {
-        public const string KEY = "BASE64_AES128_KEY_PLACEHOLDER";
+        public const string KEY = "XehE09IMGQqY6niz+azZGQ==";
         public const string IV =  "MTIzNDU2Nzg5MDEyMzQ1Ng==";
 
         public static string Encrypt(string plainText)
