@@ -24,6 +24,8 @@ public static class Player
     static readonly Dictionary<string, string> dParents = new Dictionary<string, string>
     {
         { "tLblAnswers", "OnAnswer" }, { "lblNextQuestionBtn", "GetQuestion" }, { "trsfJaugeCursor", "goJauge" },
+        { "lblBtnFalse", "goBtnFalse" }, { "lblBtnGood", "trsfBtnGood" }, { "goBtnFalse", "goAnswer" },
+        { "trsfBtnGood", "goAnswer" }, { "lblWinLoose", "goAnswer" },
     };
     static readonly string[] tNotButtons = { "Refresh", "ShowScores" };
     static Dictionary<FieldInfo, object> dStatics;
@@ -88,8 +90,9 @@ public static class Player
         Engine.MakePrefab(goFade);
         new GameObject("GameController").AddComponent<LANROREX_GameController>();
 
-        // the game: the goal mouth (x -5.8 to 5.8, y -1 to 3.5) at z 12, the ball on its spot at z 0
-        GameObject goCamera = Make("Main Camera", null, new Vector3(0, 1f, -6f), 0, "MainCamera");
+        // the game: the goal mouth (x -5.8 to 5.8, y -1 to 3.5) at z 12, the ball on its spot at z 0, the
+        // camera behind it so that every tap meets the mouth, the keeper or the wall within 20 units
+        GameObject goCamera = Make("Main Camera", null, new Vector3(0, 0.5f, -4.5f), 0, "MainCamera");
         goCamera.AddComponent<Camera>().fieldOfView = 40f;
         GameObject goElements = Make("GameElements", null, Vector3.zero);
         Transform trsfElements = goElements.transform;
@@ -104,7 +107,7 @@ public static class Player
         Box(Make("PoteauGauche", trsfElements, new Vector3(-6f, 1.25f, 12f), 9), new Vector3(0.4f, 4.5f, 0.4f), false);
         Box(Make("PoteauDroit", trsfElements, new Vector3(6f, 1.25f, 12f), 9), new Vector3(0.4f, 4.5f, 0.4f), false);
         Box(Make("Barre", trsfElements, new Vector3(0, 3.7f, 12f), 9), new Vector3(12.4f, 0.4f, 0.4f), false);
-        Box(Make("Mur", trsfElements, new Vector3(0, 5f, 15f), 9), new Vector3(60f, 30f, 0.2f), true);
+        Box(Make("Mur", trsfElements, new Vector3(0, 5f, 12.3f), 9), new Vector3(60f, 30f, 0.2f), true);
         Box(Make("Rate", trsfElements, new Vector3(0, 10f, 25f), 14), new Vector3(200f, 100f, 10f), true);
 
         GameObject goKeeperParent = Make("GardienParent", trsfElements, new Vector3(0, 0.1f, 11.8f));
@@ -224,6 +227,10 @@ public static class Player
                 fi.SetValue(scrpt, tWidgets);
             }
         }
+        foreach (KeyValuePair<string, string> pair in dParents)
+            foreach (string sIndex in new[] { string.Empty, "0", "1", "2", "3" })
+                if (dChildren.ContainsKey(pair.Key + sIndex))
+                    dChildren[pair.Key + sIndex].transform.parent = dChildren[pair.Value + sIndex].transform;
         Engine.MakePrefab(go);
         return scrpt;
     }
@@ -240,9 +247,7 @@ public static class Player
             return BuildPrefab(typeof(GUI_CellRanking)).gameObject;
         if (_type != typeof(GameObject) && !_type.IsSubclassOf(typeof(Component)))
             return null;
-        string sParent;
-        Transform trsfParent = dParents.TryGetValue(_sField, out sParent) ? _dChildren[sParent + _sIndex].transform : _goScreen.transform;
-        GameObject go = Make(_sField + _sIndex, trsfParent, Vector3.zero, 5);
+        GameObject go = Make(_sField + _sIndex, _goScreen.transform, Vector3.zero, 5);
         _dChildren[_sField + _sIndex] = go;
         if (_type == typeof(GameObject) || _type == typeof(Transform))
             return _type == typeof(GameObject) ? (object)go : go.transform;
