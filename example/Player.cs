@@ -357,6 +357,10 @@ public static class Player
         }
         foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Where(s => s.isPlaying))
             sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "sound {0} {1:F2}/{2:F2} s{3}", source.clip.name, source.time, source.clip.length, source.loop ? " loop" : string.Empty));
+        foreach (TWEAK_FadeToBlack scrptFade in Object.FindObjectsOfType(typeof(TWEAK_FadeToBlack)).Cast<TWEAK_FadeToBlack>())
+            sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "fade to black {0:F2}", scrptFade.sprtBlack.alpha));
+        foreach (GUIText txt in Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>().Where(t => t.text != string.Empty))
+            sb.AppendLine("text " + txt.name + ": " + txt.text);
         Camera cam = Camera.main;
         foreach (Renderer rend in Object.FindObjectsOfType(typeof(Renderer)).Cast<Renderer>().Where(r => r.enabled && cam != null))
         {
