@@ -126,12 +126,14 @@ public class JobTests
             Assert.Contains("sound JAUGE_0 ", game.StopGaugeAtMid());
             string s = game.Do("wait 2") + game.Screen();
             Assert.Contains("sound FOULECONTENTE", s);
+            Assert.Matches("object Gardien at .* playing (?!Wait)", s);
 
             game.Do("wait 2");
             keeper = game.Keeper();
             Assert.Contains("sound JAUGE_1 ", game.PlayRound(keeper.x + " " + keeper.y));
             s = game.Do("wait 2.5") + game.Screen();
             Assert.Contains("sound FOULEDECUE", s);
+            Assert.Contains("sound BALLSTOPBYGOAL", s);
             Shown(game.Do("wait 3") + game.Screen(), "GUI_QCM");
         }
     }

@@ -25,7 +25,7 @@ namespace GameServer
         readonly HttpListener listener = new HttpListener();
         readonly object sync = new object();
         readonly Dictionary<string, Dictionary<string, string>> devices = new Dictionary<string, Dictionary<string, string>>();
-        readonly Dictionary<string, Score> scores = new Dictionary<string, Score>(StringComparer.OrdinalIgnoreCase);
+        readonly Dictionary<string, Score> scores = new Dictionary<string, Score>();
         long seq;
         static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -72,17 +72,9 @@ namespace GameServer
                 string route = request.HttpMethod + " " + (parts.Length > 1 && parts[0] == "ranking" ? "ranking" : string.Join("/", parts));
                 if (route == "POST device/register")
                 {
-                    string udid = Field(form, "udid");
-                    extra = " udid=" + udid + " token=" + Field(form, "token");
-                    if (udid == "")
-                    {
-                        (status, body) = (400, new { success = 0, message = "udid manquant" });
-                    }
-                    else
-                    {
-                        lock (sync) { devices[udid] = form; }
-                        (status, body) = (200, new { success = 1 });
-                    }
+                    extra = " udid=" + Field(form, "udid") + " token=" + Field(form, "token");
+                    lock (sync) { devices[Field(form, "udid")] = form; }
+                    (status, body) = (200, new { success = 1 });
                 }
                 else if (route == "POST connect")
                 {
@@ -129,8 +121,7 @@ namespace GameServer
             int value;
             try
             {
-                // Base64 may lose its '+' to a space if the form was not encoded properly.
-                byte[] cipher = Convert.FromBase64String(endGame.Replace(' ', '+'));
+                byte[] cipher = Convert.FromBase64String(endGame);
                 byte[] plain;
                 using (Aes aes = Aes.Create())
                 {
@@ -183,7 +174,7 @@ namespace GameServer
             }
             long first = (long)(page - 1) * count;
             List<int> shown = Enumerable.Range(0, sorted.Count).Where(i => i >= first && i < first + count).ToList();
-            int own = sorted.FindIndex(s => string.Equals(s.Mail, mail, StringComparison.OrdinalIgnoreCase));
+            int own = sorted.FindIndex(s => s.Mail == mail);
             if (own >= 0 && !shown.Contains(own))
             {
                 shown.Add(own);
