@@ -177,12 +177,10 @@ namespace UnityEngine
     {
         /// <summary>The state it plays, for the start to show.</summary>
         public string currentState { get; private set; }
-        public float fStateStartTime { get; private set; }
 
         public void Play(string _sStateName, int _iLayer, float _fNormalizedTime)
         {
             currentState = _sStateName;
-            fStateStartTime = Time.time;
         }
 
         public void StopPlayback()
