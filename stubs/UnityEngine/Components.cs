@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
 
         public static Camera main
@@ -74,9 +73,6 @@ namespace UnityEngine
         public float time;
         public bool isPlaying { get; private set; }
 
-        /// <summary>The last clip given to PlayOneShot, for the start to show.</summary>
-        public AudioClip lastOneShot { get; private set; }
-
         void Awake()
         {
             if (playOnAwake && clip != null)
@@ -100,9 +96,9 @@ namespace UnityEngine
             isPlaying = false;
         }
 
+        /// <summary>A blank clip played once over the source: nothing to time.</summary>
         public void PlayOneShot(AudioClip _clip, float _fVolumeScale)
         {
-            lastOneShot = _clip;
         }
 
         internal void Advance(float _dt)
@@ -148,7 +144,6 @@ namespace UnityEngine
         public string name;
         public int layer;
         public float weight;
-        public bool bPlaying;
     }
 
     public class Animation : Behaviour
@@ -168,8 +163,7 @@ namespace UnityEngine
 
         public bool Play(string _sName)
         {
-            this[_sName].bPlaying = true;
-            return true;
+            return this[_sName] != null;
         }
     }
 

@@ -60,7 +60,6 @@ namespace UnityEngine
         public static bool operator !=(Vector3 _a, Vector3 _b) { return !(_a == _b); }
 
         public static Vector3 Scale(Vector3 _a, Vector3 _b) { return new Vector3(_a.x * _b.x, _a.y * _b.y, _a.z * _b.z); }
-        public static float Dot(Vector3 _a, Vector3 _b) { return _a.x * _b.x + _a.y * _b.y + _a.z * _b.z; }
 
         public static Vector3 Cross(Vector3 _a, Vector3 _b)
         {

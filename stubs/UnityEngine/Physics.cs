@@ -122,14 +122,11 @@ namespace UnityEngine
         internal HashSet<Collider> hsContacts = new HashSet<Collider>();
         internal HashSet<Collider> hsTriggers = new HashSet<Collider>();
 
-        /// <summary>ForceMode.Force acts for one fixed step; Impulse changes the velocity at once.</summary>
+        /// <summary>ForceMode.Force acts for one fixed step.</summary>
         public void AddForce(Vector3 _vForce, ForceMode _mode = ForceMode.Force)
         {
             bSleeping = false;
-            if (_mode == ForceMode.Impulse)
-                velocity += _vForce / mass;
-            else
-                vForce += _vForce;
+            vForce += _vForce;
         }
 
         public void AddTorque(float _x, float _y, float _z)

@@ -15,9 +15,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor,
-        OSXPlayer,
-        WindowsPlayer,
-        WindowsEditor,
         IPhonePlayer,
         Android,
         LinuxPlayer,
@@ -34,9 +31,6 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force,
-        Acceleration,
-        Impulse,
-        VelocityChange,
     }
 
     public static class Time
@@ -297,11 +291,6 @@ namespace UnityEngine
         {
             url = _sUrl;
             task = Fetch(_form);
-        }
-
-        public bool isDone
-        {
-            get { return task.IsCompleted; }
         }
 
         async Task Fetch(WWWForm _form)
