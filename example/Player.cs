@@ -27,7 +27,7 @@ public static class Player
         { "lblBtnFalse", "goBtnFalse" }, { "lblBtnGood", "trsfBtnGood" }, { "goBtnFalse", "goAnswer" },
         { "trsfBtnGood", "goAnswer" }, { "lblWinLoose", "goAnswer" },
     };
-    static readonly string[] tNotButtons = { "Refresh", "ShowScores" };
+    static readonly string[] tNotButtons = { "Refresh", "ShowScores", "HideGUI" };
     static Dictionary<FieldInfo, object> dStatics;
 
     /// <summary>A fresh start of the player: the game's statics as at launch, then the loading scene.</summary>
@@ -91,7 +91,8 @@ public static class Player
         new GameObject("GameController").AddComponent<LANROREX_GameController>();
 
         // the game: the goal mouth (x -5.8 to 5.8, y -1 to 3.5) at z 12, the ball on its spot at z 0, the
-        // camera behind it so that every tap meets the mouth, the keeper or the wall within 20 units
+        // camera behind it so that every tap meets the mouth, the keeper or the wall within 20 units;
+        // boards behind the net stop a ball that misses, as a stadium's do
         GameObject goCamera = Make("Main Camera", null, new Vector3(0, 0.5f, -4.5f), 0, "MainCamera");
         goCamera.AddComponent<Camera>().fieldOfView = 40f;
         GameObject goElements = Make("GameElements", null, Vector3.zero);
@@ -108,7 +109,8 @@ public static class Player
         Box(Make("PoteauDroit", trsfElements, new Vector3(6f, 1.25f, 12f), 9), new Vector3(0.4f, 4.5f, 0.4f), false);
         Box(Make("Barre", trsfElements, new Vector3(0, 3.7f, 12f), 9), new Vector3(12.4f, 0.4f, 0.4f), false);
         Box(Make("Mur", trsfElements, new Vector3(0, 5f, 12.3f), 9), new Vector3(60f, 30f, 0.2f), true);
-        Box(Make("Rate", trsfElements, new Vector3(0, 10f, 25f), 14), new Vector3(200f, 100f, 10f), true);
+        Box(Make("Panneaux", trsfElements, new Vector3(0, 5f, 13.8f), 16), new Vector3(60f, 30f, 0.2f), false);
+        Box(Make("Rate", trsfElements, new Vector3(0, 10f, 13.1f), 14), new Vector3(200f, 100f, 1.4f), true);
 
         GameObject goKeeperParent = Make("GardienParent", trsfElements, new Vector3(0, 0.1f, 11.8f));
         GameObject goKeeper = Make("Gardien", goKeeperParent.transform, Vector3.zero, 15, "Gardien");
@@ -128,6 +130,7 @@ public static class Player
         BallMove scrptBall = goBall.AddComponent<BallMove>();
         scrptBall.fDelayBeforeShoot = 0.3f;
         scrptBall.fPowerPercent = 100f;
+        scrptBall.fMagnusPower = 1f;
         scrptBall.endZ = 12f;
         scrptBall.trsfFloor = goFloor.transform;
         GameObject goBallMesh = Make("BallMesh", goBall.transform, Vector3.zero);
@@ -366,7 +369,9 @@ public static class Player
         {
             Vector3 v = cam.WorldToScreenPoint(rend.transform.position);
             Animator ani = rend.GetComponent<Animator>();
-            sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "object {0} at {1:F0} {2:F0}{3}", rend.name, v.x, v.y, ani != null ? " playing " + ani.currentState : string.Empty));
+            SpriteRenderer sprt = rend as SpriteRenderer;
+            sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "object {0} at {1:F0} {2:F0}{3}{4}", rend.name, v.x, v.y, ani != null ? " playing " + ani.currentState : string.Empty,
+                sprt != null && sprt.sprite != null ? " sprite " + sprt.sprite.name : string.Empty));
         }
         return sb.ToString().TrimEnd();
     }

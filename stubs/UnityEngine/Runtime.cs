@@ -217,7 +217,7 @@ namespace UnityEngine
             set
             {
                 sFilePath = value;
-                dValues = File.Exists(value) ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(value)) : new Dictionary<string, JsonElement>();
+                dValues = File.Exists(value) && new FileInfo(value).Length > 0 ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(value)) : new Dictionary<string, JsonElement>();
             }
         }
 
