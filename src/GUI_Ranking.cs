@@ -146,7 +146,7 @@ public class GUI_Ranking : GUI_Base
 
         if (infoCurPlayerRank != null && infoCurPlayerRank.playerScore != null)
         {
-            if (infoCurPlayerRank.playerScore.iRank > (this.iLastPlayer + 8) || infoCurPlayerRank.playerScore.iRank < this.iLastPlayer)
+            if (infoCurPlayerRank.playerScore.iRank > (this.iLastPlayer + 8) || infoCurPlayerRank.playerScore.iRank <= this.iLastPlayer)
             {
                 iCounter++;
                 iMax--;

@@ -316,10 +316,6 @@ public class GameManager : MonoBehaviour
         // WaitForSeconds(0) still yields, so the reset runs on a later frame.
         StartCoroutine(DelayStartGame(0f));
         Debug.Log("startgame");
-
-        // Every call, replays included, restarts this clock, so the speed bonus counts from the
-        // latest round.
-        fTimeWhenGameStarted = Time.time;
     }
 
     IEnumerator DelayStartGame(float _fDelay)
@@ -375,7 +371,7 @@ public class GameManager : MonoBehaviour
             // give 300, then 3, then 900.
             endGameInfosTemp.iNbSucceedShot = Mathf.FloorToInt(iScore/LANROREX_DataStatic.iGoalPointValue);
             iScore = Mathf.FloorToInt(iScore / LANROREX_DataStatic.iGoalPointValue) * Mathf.FloorToInt(iScore / LANROREX_DataStatic.iGoalPointValue) * LANROREX_DataStatic.iGoalPointValue;
-            // Bonus is goals per second since the latest StartGame, times
+            // Bonus is goals per second since the run's first round, times
             // fBonusSpeedGoalPointValue, floored: 3 goals in 30 s with factor 50 give 5.
             iBonusSpeed = Mathf.FloorToInt((endGameInfosTemp.iNbSucceedShot / (Time.time - fTimeWhenGameStarted)) * LANROREX_DataStatic.fBonusSpeedGoalPointValue);
 
@@ -432,14 +428,17 @@ public class GameManager : MonoBehaviour
     }
     private void OnStopGame(float _fDelay)
     {
-        // Clears markers and both scores, stops the crowd loop and hides the game objects after
-        // the given delay.
+        // Cancels pending waits, clears markers and both scores, stops the gauge and the crowd
+        // loop, puts the ball back and hides the game objects after the given delay.
         foreach (SpriteRenderer sprt in targets)
             sprt.enabled = false;
         iScore = 0;
         iBonusSpeed = 0;
         
         soundManager.StopSound(SoundManagerDatas.SoundNames.FOULECALME);
+        StopAllCoroutines();
+        jauge.StopJauge();
+        ballMove.Reinit();
         StartCoroutine(DelayDisableGameElements(_fDelay));
     }
 

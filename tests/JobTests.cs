@@ -104,8 +104,16 @@ public class JobTests
             Assert.Equal(new[] { "9 joueur2 200", "10 joueur1 100 (highlighted)" }, Regex.Matches(s, "row: (.*)").Select(m => m.Groups[1].Value).ToArray());
             Assert.Contains("row: 1 joueur10 1000", game.Do("click GUI_Ranking OnBtnPrevPage") + game.Screen());
 
+            // Ranked 8th, the player's own line is pinned on page 2.
+            game.Do("click GUI_Ranking OnBtnHome", "wait 1", "click GUI_Home OnBtnConnect", "wait 0.5");
+            game.Restart();
+            game.Home();
+            game.Connect("joueur3@exemple.fr");
+            s = game.Do("click GUI_Home OnBtnRanking", "wait 1.5", "click GUI_Ranking OnBtnNextPage") + game.Screen();
+            Assert.Equal(new[] { "8 joueur3 300 (highlighted)", "9 joueur2 200", "10 joueur1 100" }, Regex.Matches(s, "row: (.*)").Select(m => m.Groups[1].Value).ToArray());
+
             game.StopServer();
-            s = game.Do("click GUI_Ranking OnBtnHome", "wait 1", "click GUI_Home OnBtnRanking", "wait 1.5") + game.Screen();
+            s = game.Do("click GUI_Ranking OnBtnPrevPage", "click GUI_Ranking OnBtnHome", "wait 1", "click GUI_Home OnBtnRanking", "wait 1.5") + game.Screen();
             Assert.Contains("row: 1 joueur10 1000", s);
             NotShown(s, "GUI_Popup");
         }
@@ -222,11 +230,24 @@ public class JobTests
             Assert.Matches(@"trsfJaugeCursor at \(17\d\.\d", s);
             Assert.Equal(Language.Get("TUTORIAL_STEP_0"), GameSession.Label(game.Do("wait 4") + game.Screen(), "lblText"));
 
-            s = game.Do("click GUI_Tutorial OnBtnHomeClicked", "wait 1.5") + game.Screen();
-            Shown(s, "GUI_Home");
-            NotShown(s, "GUI_Tutorial");
-            Assert.DoesNotContain("FOULECALME", s);
-            Assert.DoesNotContain("BallMesh", s);
+            // Back while the gauge runs, then while the ball flies: nothing of the round goes on.
+            string[] tRound = { "tap 400 300", "tap 620 300", "tap 512 500", "tap 760 420" };
+            Action BackHome = () =>
+            {
+                string sHome = game.Do("click GUI_Tutorial OnBtnHomeClicked", "wait 4") + game.Screen();
+                Shown(sHome, "GUI_Home");
+                NotShown(sHome, "GUI_Tutorial");
+                Assert.DoesNotMatch("JAUGE|FOULECALME|BallMesh|Gardien", sHome);
+                Assert.DoesNotContain("sound TIR", game.Do("tap 760 420") + game.Screen());
+            };
+            game.Do(tRound);
+            Assert.Contains("sound JAUGE", game.Do("wait 1.1") + game.Screen());
+            BackHome();
+            game.Do("click GUI_Home OnBtnTraining", "wait 1.5");
+            game.Do(tRound);
+            game.StopGaugeAtMid();
+            Assert.Contains("sound PLAYERSHOOTBALL", game.Do("wait 1.5") + game.Screen());
+            BackHome();
         }
     }
 

@@ -33,17 +33,26 @@ public class RuleTests
         using (GameSession game = new GameSession())
         {
             game.Home();
-            game.Do("click GUI_Home OnBtnPlay", "wait 1", "click GUI_PreTutorial OnBtnPlay", "wait 1");
+            // The bonus clock runs from the frame the run's first round starts to the frame of the miss.
+            Func<string, float> TimeOfSound = _sSound =>
+            {
+                while (!(game.Do("wait 0.02") + game.Screen()).Contains("sound " + _sSound))
+                    ;
+                return Time.time;
+            };
+            game.Do("click GUI_Home OnBtnPlay", "wait 1", "click GUI_PreTutorial OnBtnPlay");
+            float fStart = TimeOfSound("FOULECALME");
+            game.Do("wait 1");
             game.PlayRound(game.AwayFromKeeper());
             game.Do("wait 3.6");
             game.PlayRound(game.AwayFromKeeper());
             game.Do("wait 3.6");
             game.PlayRound("30 700");
-            game.Do("wait 3");
+            float fMiss = TimeOfSound("FOULEDECUE");
             EndGameInfos infos = LANROREX_DataStatic.GetCurPlayerEndGameInfos();
             Assert.Equal(2, infos.iNbSucceedShot);
             Assert.Equal(2 * 2 * LANROREX_DataStatic.iGoalPointValue, infos.iNbPoint);
-            Assert.True(infos.iShotBonusSpeed > 0);
+            Assert.Equal(Mathf.FloorToInt(2 / (fMiss - fStart) * LANROREX_DataStatic.fBonusSpeedGoalPointValue), infos.iShotBonusSpeed);
         }
     }
 
