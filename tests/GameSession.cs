@@ -132,13 +132,23 @@ public sealed class GameSession : IDisposable
         Do("wait 5");
     }
 
+    /// <summary>The question shown, as QCM.xml holds it.</summary>
+    public static XElement Question(string _sScreen)
+    {
+        return XElement.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Xmls", "QCM.xml"))
+            .Descendants("question").First(q => (string)q.Attribute("content") == Label(_sScreen, "lblQuestion"));
+    }
+
+    public static string GoodAnswer(XElement _question)
+    {
+        return (string)_question.Elements("answer").First(a => (string)a.Attribute("id") == (string)_question.Attribute("answerId")).Attribute("content");
+    }
+
     /// <summary>Answers the question shown, well or not, by the good answer that QCM.xml names.</summary>
     public string Answer(bool _bGood)
     {
         string sScreen = Screen();
-        XElement question = XElement.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Xmls", "QCM.xml"))
-            .Descendants("question").First(q => (string)q.Attribute("content") == Label(sScreen, "lblQuestion"));
-        string sGood = (string)question.Elements("answer").First(a => (string)a.Attribute("id") == (string)question.Attribute("answerId")).Attribute("content");
+        string sGood = GoodAnswer(Question(sScreen));
         int i = Enumerable.Range(0, 4).First(k => (Label(sScreen, "tLblAnswers" + k) == sGood) == _bGood);
         return Do("click GUI_QCM OnAnswer" + i, "wait 0.2");
     }

@@ -1,6 +1,5 @@
 // One test a job (shared/PLAN.md), through the start's own scenes and commands.
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -155,11 +154,9 @@ public class JobTests
             game.PlayToQuiz();
             string s = game.Answer(false) + game.Screen();
             Assert.Contains(Language.Get("ANSWER_FALSE"), GameSession.Label(s, "lblWinLoose"));
-            string sQuestion = GameSession.Label(s, "lblQuestion");
-            System.Xml.Linq.XElement question = System.Xml.Linq.XElement.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Xmls", "QCM.xml"))
-                .Descendants("question").First(q => (string)q.Attribute("content") == sQuestion);
+            System.Xml.Linq.XElement question = GameSession.Question(s);
             Assert.Contains((string)question.Attribute("hint"), GameSession.Label(s, "lblHint"));
-            Assert.Equal((string)question.Elements("answer").First(a => (string)a.Attribute("id") == (string)question.Attribute("answerId")).Attribute("content"), GameSession.Label(s, "lblBtnGood"));
+            Assert.Equal(GameSession.GoodAnswer(question), GameSession.Label(s, "lblBtnGood"));
 
             game.Do("click GUI_QCM GetQuestion", "wait 0.2");
             game.Answer(true);
@@ -231,7 +228,6 @@ public class JobTests
             Assert.Equal(Language.Get("TUTORIAL_STEP_0"), GameSession.Label(game.Do("wait 4") + game.Screen(), "lblText"));
 
             // Back while the gauge runs, then while the ball flies: nothing of the round goes on.
-            string[] tRound = { "tap 400 300", "tap 620 300", "tap 512 500", "tap 760 420" };
             Action BackHome = () =>
             {
                 string sHome = game.Do("click GUI_Tutorial OnBtnHomeClicked", "wait 4") + game.Screen();
@@ -240,12 +236,10 @@ public class JobTests
                 Assert.DoesNotMatch("JAUGE|FOULECALME|BallMesh|Gardien", sHome);
                 Assert.DoesNotContain("sound TIR", game.Do("tap 760 420") + game.Screen());
             };
-            game.Do(tRound);
-            Assert.Contains("sound JAUGE", game.Do("wait 1.1") + game.Screen());
+            Assert.Contains("sound JAUGE", game.Do("tap 400 300", "tap 620 300", "tap 512 500", "tap 760 420", "wait 1.1") + game.Screen());
             BackHome();
-            game.Do("click GUI_Home OnBtnTraining", "wait 1.5");
-            game.Do(tRound);
-            game.StopGaugeAtMid();
+            game.Do("click GUI_Home OnBtnTraining", "wait 1");
+            game.PlayRound("760 420");
             Assert.Contains("sound PLAYERSHOOTBALL", game.Do("wait 1.5") + game.Screen());
             BackHome();
         }

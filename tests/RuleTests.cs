@@ -36,9 +36,10 @@ public class RuleTests
             // The bonus clock runs from the frame the run's first round starts to the frame of the miss.
             Func<string, float> TimeOfSound = _sSound =>
             {
-                while (!(game.Do("wait 0.02") + game.Screen()).Contains("sound " + _sSound))
-                    ;
-                return Time.time;
+                for (int i = 0; i < 600; i++)
+                    if ((game.Do("wait 0.02") + game.Screen()).Contains("sound " + _sSound))
+                        return Time.time;
+                throw new Xunit.Sdk.XunitException(_sSound + " never plays");
             };
             game.Do("click GUI_Home OnBtnPlay", "wait 1", "click GUI_PreTutorial OnBtnPlay");
             float fStart = TimeOfSound("FOULECALME");

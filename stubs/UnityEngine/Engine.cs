@@ -168,13 +168,20 @@ namespace UnityEngine
         {
             if (_c.bDestroyed)
                 return;
+            if (_c.gameObject.activeInHierarchy)
+                Deactivate(_c);
+            _c.bDestroyed = true;
+            _c.gameObject.lComponents.Remove(_c);
+        }
+
+        /// <summary>OnDisable for an awoken, enabled behaviour, and its coroutines stopped.</summary>
+        internal static void Deactivate(Component _c)
+        {
             Behaviour b = _c as Behaviour;
-            if (b != null && b.bAwoken && b.bEnabled && _c.gameObject.activeInHierarchy)
+            if (b != null && b.bAwoken && b.bEnabled)
                 Send(b, "OnDisable");
             if (_c is MonoBehaviour)
                 ((MonoBehaviour)_c).StopAllCoroutines();
-            _c.bDestroyed = true;
-            _c.gameObject.lComponents.Remove(_c);
         }
 
         /// <summary>Awake, then OnEnable when enabled, for each component of these active objects.</summary>

@@ -169,14 +169,7 @@ namespace UnityEngine
         internal void Deactivated()
         {
             foreach (Component c in lComponents.ToArray())
-            {
-                Behaviour b = c as Behaviour;
-                if (b != null && b.bAwoken && b.bEnabled)
-                    Engine.Send(b, "OnDisable");
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null)
-                    mb.StopAllCoroutines();
-            }
+                Engine.Deactivate(c);
         }
 
         internal List<GameObject> HierarchyActive()
