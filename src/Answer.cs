@@ -23,7 +23,7 @@ public class Answer
 
     public void Log()
     {
-        Debug.Log("Response id :" + this.id + " Content : " + sContent.Substring(0, Mathf.Min(10, sContent.Length - 1)) + "...");
+        Debug.Log("Response id :" + this.id + " Content : " + sContent.Substring(0, Mathf.Min(10, sContent.Length)) + "...");
     }
     #endregion
 }

@@ -201,7 +201,7 @@ public class GUI_Base : MonoBehaviour
 
         if (_bIsNotActive)
         {
-            StartCoroutine(DelayedDesactive());
+            StartCoroutine("DelayedDesactive");
             transform.localPosition = vGUIOffSetFOrTween * (float)_iOffSet;
         }//endif
         else
@@ -235,6 +235,7 @@ public class GUI_Base : MonoBehaviour
     /// </summary>
     protected virtual void GuiShown()
     {
+        StopCoroutine("DelayedDesactive");
         DisableButtons();
     }
 
@@ -647,6 +648,7 @@ public class GUI_Base : MonoBehaviour
         scrptPanel.widgetsAreStatic = bWidgetAreStatics;
         transform.localPosition = Vector3.zero;
         NGUITools.SetActive(gameObject, true);
+        EnableButtons();
     }
 
     public virtual void ShowGUI(GUI_Base _scrptPreviousGUI, bool _bPanelStatic)
@@ -656,6 +658,7 @@ public class GUI_Base : MonoBehaviour
         scrptPanel.widgetsAreStatic = _bPanelStatic;
         transform.localPosition = Vector3.zero;
         NGUITools.SetActive(gameObject, true);
+        EnableButtons();
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ public class GUI_CellRanking : MonoBehaviour
             lblPlayerScore.color = Color.white;
             lblPlayerRank.color = Color.white;
         }
-        else if (goBlackBar.activeInHierarchy)
+        else if (goBlackBar.activeSelf)
         {
             NGUITools.SetActive(goBlackBar, false);
             lblPlayerName.color = Color.black;

@@ -49,7 +49,7 @@ public class GUI_Help : GUI_Base
         this.leftZone.SetActive(false);
         this.rightZone.SetActive(false);
         this.brakeZone.SetActive(false);
-        StartCoroutine(Step());
+        StartCoroutine("Step");
     }
 
     IEnumerator Step()
@@ -76,7 +76,7 @@ public class GUI_Help : GUI_Base
         yield return new WaitForSeconds(this.timeStep);
         this.brakeZone.SetActive(false);
         this.texts[current].SetActive(false);
-        StartCoroutine(Step());
+        StartCoroutine("Step");
     }
 
     void OnDisable()

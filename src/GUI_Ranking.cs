@@ -71,7 +71,7 @@ public class GUI_Ranking : GUI_Base
     {
         this.lCellRanking = new List<GUI_CellRanking>();
         this.iLastPlayer = 0;
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < 9; i++)
         {
             this.lCellRanking.Add((GameObject.Instantiate(this.goRankPrefab) as GameObject).GetComponent<GUI_CellRanking>());
             NGUITools.SetActive(this.lCellRanking[i].gameObject, false);
@@ -140,7 +140,7 @@ public class GUI_Ranking : GUI_Base
         CurrentPlayerInfos infoCurPlayerRank = LANROREX_DataStatic.GetPlayerInfos();
         List<PlayerScore> lscores = LANROREX_DataStatic.GetScoresAsList();
 
-        string sCurPlayerId = infoCurPlayerRank.sId;
+        string sCurPlayerId = infoCurPlayerRank != null ? infoCurPlayerRank.sId : null;
         int iCounter = 0;
         int iMax = 8;
 
@@ -149,7 +149,6 @@ public class GUI_Ranking : GUI_Base
             if (infoCurPlayerRank.playerScore.iRank > (this.iLastPlayer + 8) || infoCurPlayerRank.playerScore.iRank <= this.iLastPlayer)
             {
                 iCounter++;
-                iMax--;
                 InitCellWithPlayerScore(this.lCellRanking[0], infoCurPlayerRank.playerScore, true);
             }
         }

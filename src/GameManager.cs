@@ -225,6 +225,11 @@ public class GameManager : MonoBehaviour
                     }
                 }
             }
+            else
+            {
+                // A tap that meets none of the three layers places no marker and counts no point.
+                return;
+            }
             // The marker index is pickedPoints before its increment, so targets needs at least
             // four entries.
             setTargetPos(cursorHitsFieldInfos.point, cursorHitsFieldInfos.transform, Vector3.zero);

@@ -53,7 +53,6 @@ public class LANROREX_BaseMenu : IgnoreTimeScale
 		if(scprtCurFadeToBlack == null)
 		{
 			scprtCurFadeToBlack = Instantiate(scrptFadeToBlackPrefab) as TWEAK_FadeToBlack;
-			scprtCurFadeToBlack.FadeIn(_fDurationIn, _fDurationStay);
 		}
 		
 		scprtCurFadeToBlack.FadeIn(_fDurationIn, _fDurationStay);

@@ -120,6 +120,8 @@ public class LANROREX_DataStatic : MonoBehaviour
     {			
 		curPlayerInfos = new CurrentPlayerInfos();
 		curPlayerInfos.sMail = PlayerPrefs.GetString("PlayerMail", string.Empty);
+		dPlayerScore = new Dictionary<string, PlayerScore>();
+		lPlayerScore = new List<PlayerScore>();
 
 		iNbAvailableGame = PlayerPrefs.GetInt("NbAvailableGame", -1);
 

@@ -444,7 +444,7 @@ public class LANROREX_MainMenu : LANROREX_BaseMenu { // Inherits 'LANROREX_BaseM
         {
             scrptGUIQCM.DisableButtons();
             scrptGUIPopup.SetPopupMessage(_popupMessage);
-            scrptGUIPopup.ShowGUITween(scrptGUIRanking, 1);
+            scrptGUIPopup.ShowGUITween(scrptGUIQCM, 1);
         }
     }
 

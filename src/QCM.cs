@@ -71,6 +71,10 @@ public class QCM
     //Fetch a question accordingly to its categorie
     public Question GetQuestion(QCMCategorie _eCategorie)
     {
+        if (lAvailableEasyQuestions.Count == 0 && lAvailableHardQuestions.Count == 0)
+        {
+            ClearQuestions();
+        }
         if (_eCategorie == QCMCategorie.easy && lAvailableEasyQuestions.Count == 0 && lAvailableHardQuestions.Count > 0)
         {
             _eCategorie = QCMCategorie.hard;
@@ -78,9 +82,6 @@ public class QCM
         else if (_eCategorie == QCMCategorie.hard && lAvailableHardQuestions.Count == 0 && lAvailableEasyQuestions.Count > 0)
         {
             _eCategorie = QCMCategorie.easy;
-        }else if (lAvailableEasyQuestions.Count == 0 && lAvailableHardQuestions.Count == 0)
-        {
-            ClearQuestions();
         }
         
         Question scrptQuestion = null;

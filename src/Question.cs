@@ -60,7 +60,7 @@ public class Question
 
     public void Log()
     {
-        Debug.Log("Question id :" + this.id + " Categorie " + eCategorie.ToString() + " Content : " + sContent.Substring(0,Mathf.Min(10,sContent.Length-1)) + "...");       
+        Debug.Log("Question id :" + this.id + " Categorie " + eCategorie.ToString() + " Content : " + sContent.Substring(0,Mathf.Min(10,sContent.Length)) + "...");       
         foreach (Answer answer in lAnswers)
         {
             answer.Log();

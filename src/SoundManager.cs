@@ -58,7 +58,7 @@ public class SoundManager : MonoBehaviour {
             lAvailableAudioSources[0].playOnAwake = false;
     	}
     	
-    	if (!dPlayingSources.ContainsKey(sSoundName)) {
+    	if (!dPlayingSources.ContainsKey(sSoundName) && dAudioClips.ContainsKey(sSoundName)) {
     		dPlayingSources.Add(sSoundName, lAvailableAudioSources[0]);
     	}
     	

@@ -1,5 +1,6 @@
 // One test a job (shared/PLAN.md), through the start's own scenes and commands.
 using System;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -89,15 +90,25 @@ public class JobTests
         using (GameSession game = new GameSession())
         {
             game.Home();
+            // With no score on the server yet, the ranking opens empty without an error.
+            TextWriter stderr = Console.Error;
+            StringWriter errors = new StringWriter();
+            Console.SetError(errors);
+            string s = game.Do("click GUI_Home OnBtnRanking", "wait 1.5") + game.Screen();
+            Console.SetError(stderr);
+            Assert.DoesNotContain("Error:", errors.ToString());
+            Assert.DoesNotContain("row: ", s);
+            game.Do("click GUI_Ranking OnBtnHome", "wait 1");
+
             game.Connect("joueur1@exemple.fr");
             for (int i = 1; i <= 10; i++)
             {
                 WebServices.Instance.SendScore(100 * i, "joueur" + i + "@exemple.fr");
                 game.Do("wait 0.2");
             }
-            string s = game.Do("wait 1", "click GUI_Home OnBtnRanking", "wait 1.5") + game.Screen();
+            s = game.Do("wait 1", "click GUI_Home OnBtnRanking", "wait 1.5") + game.Screen();
             string[] tRows = Regex.Matches(s, "row: (.*)").Select(m => m.Groups[1].Value).ToArray();
-            Assert.Equal(new[] { "10 joueur1 100 (highlighted)", "1 joueur10 1000", "2 joueur9 900", "3 joueur8 800", "4 joueur7 700", "5 joueur6 600", "6 joueur5 500", "7 joueur4 400" }, tRows);
+            Assert.Equal(new[] { "10 joueur1 100 (highlighted)", "1 joueur10 1000", "2 joueur9 900", "3 joueur8 800", "4 joueur7 700", "5 joueur6 600", "6 joueur5 500", "7 joueur4 400", "8 joueur3 300" }, tRows);
             Assert.Contains("[OnBtnNextPage] enabled", s);
             s = game.Do("click GUI_Ranking OnBtnNextPage") + game.Screen();
             Assert.Equal(new[] { "9 joueur2 200", "10 joueur1 100 (highlighted)" }, Regex.Matches(s, "row: (.*)").Select(m => m.Groups[1].Value).ToArray());

@@ -81,6 +81,13 @@ public class RuleTests
         Assert.Same(hard, qcm.GetQuestion(QCMCategorie.easy));
         Assert.Single(qcm.lAvailableEasyQuestions);
         Assert.Single(qcm.lAvailableHardQuestions);
+
+        // A bank of hard questions alone, all answered, still gives one when an easy one is asked.
+        QCM hardOnly = new QCM();
+        hardOnly.AddQuestion(hard);
+        hardOnly.ComputeAlreadyAnsweredQuestions();
+        hardOnly.AnswerQuestion(hard, hard.scrptGoodAnswer);
+        Assert.Same(hard, hardOnly.GetQuestion(QCMCategorie.easy));
     }
 
     [Fact]

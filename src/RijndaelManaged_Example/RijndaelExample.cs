@@ -89,6 +89,7 @@ namespace RijndaelManaged_Example
                 rijAlg.KeySize = 128;
                 rijAlg.BlockSize = 128;
                 rijAlg.Key = Convert.FromBase64String(KEY);
+                rijAlg.Padding = PaddingMode.Zeros;
                 rijAlg.IV = Convert.FromBase64String(IV);
 
                 ICryptoTransform decryptor = rijAlg.CreateDecryptor(rijAlg.Key, rijAlg.IV);
