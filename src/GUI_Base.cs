@@ -188,8 +188,8 @@ public class GUI_Base : MonoBehaviour
 
         scrptRoot = _scrptRoot;
 
-        float fscale = (float)_scrptRoot.activeHeight / (float)Screen.height;
-        vGUIOffSetFOrTween = new Vector3((float)Screen.width * fscale, 0f, 0f);
+        float fscale = (float)_scrptRoot.activeHeight / Screen.height;
+        vGUIOffSetFOrTween = new Vector3(Screen.width * fscale, 0f, 0f);
 
 
         transform.parent = _camCamera.transform;
@@ -202,7 +202,7 @@ public class GUI_Base : MonoBehaviour
         if (_bIsNotActive)
         {
             StartCoroutine("DelayedDesactive");
-            transform.localPosition = vGUIOffSetFOrTween * (float)_iOffSet;
+            transform.localPosition = vGUIOffSetFOrTween * _iOffSet;
         }//endif
         else
         {
@@ -221,8 +221,8 @@ public class GUI_Base : MonoBehaviour
 
     public void RecomputeOffSet()
     {
-        float fscale = (float)scrptRoot.activeHeight / (float)Screen.height;
-        vGUIOffSetFOrTween = new Vector3((float)Screen.width * fscale, 0f, 0);
+        float fscale = (float)scrptRoot.activeHeight / Screen.height;
+        vGUIOffSetFOrTween = new Vector3(Screen.width * fscale, 0f, 0);
     }
 
 
@@ -440,7 +440,7 @@ public class GUI_Base : MonoBehaviour
     public virtual void ShowGUITween(GUI_Base _scrptPreviousGUI, int _iOffSet)
     {
         RecomputeOffSet();
-        transform.localPosition = vGUIOffSetFOrTween * (float)_iOffSet;
+        transform.localPosition = vGUIOffSetFOrTween * _iOffSet;
         NGUITools.SetActive(gameObject, true);
         scrptPreviousGUI = _scrptPreviousGUI;
         GuiShown();
@@ -467,7 +467,7 @@ public class GUI_Base : MonoBehaviour
     public virtual void ShowGUITween(int _iOffSet)
     {
         RecomputeOffSet();
-        transform.localPosition = vGUIOffSetFOrTween * (float)_iOffSet;
+        transform.localPosition = vGUIOffSetFOrTween * _iOffSet;
         NGUITools.SetActive(gameObject, true);
         GuiShown();
 
@@ -498,7 +498,7 @@ public class GUI_Base : MonoBehaviour
     public virtual void ShowGUITween(GUI_Base _scrptPreviousGUI, int _iOffSet, float _fDelay)
     {
         RecomputeOffSet();
-        transform.localPosition = vGUIOffSetFOrTween * (float)_iOffSet;
+        transform.localPosition = vGUIOffSetFOrTween * _iOffSet;
         NGUITools.SetActive(gameObject, true);
         scrptPreviousGUI = _scrptPreviousGUI;
         GuiShown();

@@ -38,8 +38,8 @@ public class GUI_Home : GUI_Base
 		bool bHaveGameAvaible=LANROREX_DataStatic.GetNbAvailableGame()>0;
 
 		this.sprtBtnPlay.spriteName = bHaveGameAvaible ? "fond-bouton-vert-standard": "fond-bouton-jeu-base-gris";
-		this.btnPlay.enabled = bHaveGameAvaible ? true : false;
-		this.scrptBtnScale.enabled = bHaveGameAvaible ? true : false;
+		this.btnPlay.enabled = bHaveGameAvaible;
+		this.scrptBtnScale.enabled = bHaveGameAvaible;
 		this.lblTxtBtnPlay.color=bHaveGameAvaible ? Color.white : Color.gray;
 		this.sprtBallBtnPlay.color=bHaveGameAvaible ? Color.white : Color.gray;
 

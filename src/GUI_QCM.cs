@@ -117,7 +117,7 @@ public class GUI_QCM : GUI_Base
         if (this.iNbGoodQuestions >= LANROREX_DataStatic.iNbQcmQuestionToDo)
         {
             EndGameInfos endGameInfo = LANROREX_DataStatic.GetCurPlayerEndGameInfos();
-			endGameInfo.iNbAnswerPoint=Mathf.CeilToInt((2.0f/(float)this.iNbQuestions)* LANROREX_DataStatic.iQuestionFactorPointValue);
+			endGameInfo.iNbAnswerPoint=Mathf.CeilToInt((2.0f/this.iNbQuestions)* LANROREX_DataStatic.iQuestionFactorPointValue);
 			
 			Debug.Log("test"+Mathf.CeilToInt(2/this.iNbQuestions));
 			Debug.Log("iQuestionFactorPointValue"+LANROREX_DataStatic.iQuestionFactorPointValue);

@@ -161,9 +161,7 @@ public class LANROREX_DataStatic : MonoBehaviour
 			int iMonth = int.Parse(arrTokens[1]);
 			int iDay = int.Parse(arrTokens[0]);
 			
-			DateTime dateToReturn = new DateTime(iYear, iMonth, iDay);
-			
-			return dateToReturn;
+			return new DateTime(iYear, iMonth, iDay);
 		}
 		
 		return DateTime.Today;

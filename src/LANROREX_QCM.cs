@@ -166,10 +166,10 @@ public class LANROREX_QCM : MonoBehaviour
                                     scrptTempQuestion.iPoint = int.Parse(asXMLCurentQuestion.Value);
                                     break;
                                 case "content":
-                                    scrptTempQuestion.sContent = asXMLCurentQuestion.Value.ToString();
+                                    scrptTempQuestion.sContent = asXMLCurentQuestion.Value;
                                     break;
                                 case "hint":
-                                    scrptTempQuestion.sHint = asXMLCurentQuestion.Value.ToString();
+                                    scrptTempQuestion.sHint = asXMLCurentQuestion.Value;
                                     break;
                                 case "answerId":
                                     iGoodAnswerIndex = int.Parse(asXMLCurentQuestion.Value);
@@ -194,7 +194,7 @@ public class LANROREX_QCM : MonoBehaviour
                                             scrptTempQuestion.scrptGoodAnswer = scrptTempAnswer;
                                         break;
                                     case "content":
-                                        scrptTempAnswer.sContent = asXMLCurentAnswer.Value.ToString();
+                                        scrptTempAnswer.sContent = asXMLCurentAnswer.Value;
                                         break;
                                 }
                             }

@@ -21,12 +21,12 @@ public class QCM
 
     public QCM()
     {
-        lEasyQuestions = new List<Question>(); ;
-        lHardQuestions = new List<Question>(); ;
-        lAvailableEasyQuestions = new List<Question>(); ;
-        lAvailableHardQuestions = new List<Question>(); ;
-        lAnsweredEasyQuestions = new List<Question>(); ;
-        lAnsweredHardQuestions = new List<Question>(); ;
+        lEasyQuestions = new List<Question>();
+        lHardQuestions = new List<Question>();
+        lAvailableEasyQuestions = new List<Question>();
+        lAvailableHardQuestions = new List<Question>();
+        lAnsweredEasyQuestions = new List<Question>();
+        lAnsweredHardQuestions = new List<Question>();
     }
 
     #endregion

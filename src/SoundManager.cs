@@ -24,7 +24,7 @@ public class SoundManager : MonoBehaviour {
     	lUnAvailableAudioSources = new List<AudioSource>();
 		    	
     	for (int i=0; i<5; i++) {
-    		lAvailableAudioSources.Add(gameObject.AddComponent<AudioSource>() as AudioSource);
+    		lAvailableAudioSources.Add(gameObject.AddComponent<AudioSource>());
             lAvailableAudioSources[i].playOnAwake = false;
     	}
 
@@ -54,7 +54,7 @@ public class SoundManager : MonoBehaviour {
     	sSoundName = _eSoundName.ToString();
     	
     	if (lAvailableAudioSources.Count == 0) {
-    		lAvailableAudioSources.Add(gameObject.AddComponent<AudioSource>() as AudioSource);
+    		lAvailableAudioSources.Add(gameObject.AddComponent<AudioSource>());
             lAvailableAudioSources[0].playOnAwake = false;
     	}
     	

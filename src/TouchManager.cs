@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class TouchManager : MonoBehaviour
 {
-    public TouchManager()
-    {
-    }
-
     protected void HandleTouch(Vector3 pos)
     {
         GameManager.Instance.Touch(pos);

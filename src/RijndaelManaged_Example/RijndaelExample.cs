@@ -39,8 +39,7 @@ namespace RijndaelManaged_Example
                 rijAlg.Clear();
             }
 
-            var result = Convert.ToBase64String(encrypted);
-            return result;
+            return Convert.ToBase64String(encrypted);
         }
 
 
@@ -72,8 +71,7 @@ namespace RijndaelManaged_Example
                 }
             }
 
-            var result = Convert.ToBase64String(encrypted);
-            return result;
+            return Convert.ToBase64String(encrypted);
         }
 
 
