@@ -23,7 +23,7 @@ public class BallMove : MonoBehaviour
     float startZ;
     public float endZ;
     public float endScale = 0.7f;
-    float startVelocity;
+    float startDistance;
     Rigidbody rgBallBody;
     Transform myTransform;
     /// <summary>
@@ -121,12 +121,12 @@ public class BallMove : MonoBehaviour
         {
 
             // Distance still left to the picked point; the curl flips direction when it falls
-            // below half of startVelocity, the launch distance to the offset target.
+            // below half of startDistance, the launch distance to the offset target.
             fCurAvancement = (vRecord - myTransform.position).magnitude;
             // Strength scales with launch force (capped at 1 from 2000 up), the ball's x and
             // fMagnusPower: force 1000 at x 2 gives 0.5 × 2 × fMagnusPower, and at x 0 there is no
             // curl.
-            fMagnusEffect = Mathf.Clamp(fShootForce / 2000f, 0, 1) * myTransform.position.x * fMagnusPower * Mathf.Sign((startVelocity / 2) - fCurAvancement);
+            fMagnusEffect = Mathf.Clamp(fShootForce / 2000f, 0, 1) * myTransform.position.x * fMagnusPower * Mathf.Sign((startDistance / 2) - fCurAvancement);
 
             rgBallBody.AddForce(Vector3.right * -fMagnusEffect * rgBallBody.velocity.magnitude);
             rgBallBody.AddTorque(0, Mathf.Abs(-fMagnusEffect * rgBallBody.velocity.magnitude) * 5, 0);
@@ -219,7 +219,7 @@ public class BallMove : MonoBehaviour
 
         myTransform.LookAt(target);
 
-        startVelocity = (target - myTransform.position).magnitude;
+        startDistance = (target - myTransform.position).magnitude;
 
         rgBallBody.velocity = Vector3.zero;
         rgBallBody.angularVelocity = Vector3.zero;

@@ -144,9 +144,9 @@ public class LANROREX_DataStatic : MonoBehaviour
 		SaveNbAvailableGame();
     }
 	
-	public static void SetNbGamePerDay(int _iNbDay)
+	public static void SetNbGamePerDay(int _iNbGamePerDay)
 	{
-		iNbGamePerDay = _iNbDay;
+		iNbGamePerDay = _iNbGamePerDay;
 	}
 	
 	static DateTime GetLastDateGame()
@@ -280,9 +280,9 @@ public class LANROREX_DataStatic : MonoBehaviour
 		{
 			lPlayerScore.Sort
 			(
-			    delegate(PlayerScore firstPair, PlayerScore nextPair)
+			    delegate(PlayerScore firstScore, PlayerScore nextScore)
 			    {
-			        return firstPair.iRank.CompareTo(nextPair.iRank);
+			        return firstScore.iRank.CompareTo(nextScore.iRank);
 			    }
 			);
 		}

@@ -53,27 +53,27 @@ public class LANROREX_MainMenu : LANROREX_BaseMenu { // Inherits 'LANROREX_BaseM
         CreateUICamera();
 
         // GUI background
-        GameObject scGUIBg = GameObject.FindGameObjectWithTag("GUI_Background");
-        if (scGUIBg == null)
+        GameObject goGUIBg = GameObject.FindGameObjectWithTag("GUI_Background");
+        if (goGUIBg == null)
         {
             scrptGUIBg = (scrptGUIBgPrefab.CreateGUI(scrptGUIBg) as GUI_Bg);
             scrptGUIBg.InitGUI(camCameraGui, false, 1, this.scrptRoot, this);
         }
         else
         {
-            scrptGUIBg = scGUIBg.GetComponent<GUI_Bg>();
+            scrptGUIBg = goGUIBg.GetComponent<GUI_Bg>();
         }
 
         // GUI Loading background
-        GameObject scGUILoading = GameObject.FindGameObjectWithTag("GUI_Loading");
-        if (scGUILoading == null)
+        GameObject goGUILoading = GameObject.FindGameObjectWithTag("GUI_Loading");
+        if (goGUILoading == null)
         {
             scrptGUILoading = (scrptGUILoadingPrefab.CreateGUI(scrptGUILoading) as GUI_Loading);
             scrptGUILoading.InitGUI(camCameraGui, false, 1, this.scrptRoot, this);
         }
         else
         {
-            scrptGUILoading = scGUILoading.GetComponent<GUI_Loading>();
+            scrptGUILoading = goGUILoading.GetComponent<GUI_Loading>();
         }
 
         // GUI background

@@ -17,8 +17,8 @@ public class LANROREX_Sound : MonoBehaviour
     // List of all sounds in the game (drag'n'droppped)
     public AudioClip[] acSounds;
 
-    // all the audio sources in a dictionary (key = name / Value = audioSource)
-    private Dictionary<string, AudioClip> dAudioSources;
+    // all the audio clips in a dictionary (key = name / Value = audioClip)
+    private Dictionary<string, AudioClip> dAudioClips;
 
     // all pausable sounds ever launched (play button introduced only pausable sounds)
     private List<AdditionnalCollection.Sound> alPausableSound;
@@ -52,16 +52,16 @@ public class LANROREX_Sound : MonoBehaviour
         AlreadyInit = true;
 
         // instanciate collections
-        dAudioSources = new Dictionary<string, AudioClip>();
+        dAudioClips = new Dictionary<string, AudioClip>();
         alPausableSound = new List<AdditionnalCollection.Sound>();
         alDeletedPausableSound = new List<AdditionnalCollection.Sound>();
         alMutableMusic = new List<AdditionnalCollection.Sound>();
 
-        // instanciate all audio sources with corresponding asset
+        // register every clip under its asset name
         int iNbSound = acSounds.Length;
         for (int i = 0; i < iNbSound; i++)
         {
-            dAudioSources.Add(acSounds[i].name, acSounds[i]);
+            dAudioClips.Add(acSounds[i].name, acSounds[i]);
         } // endfor
 
         fGlobaleSoundVolume = PlayerPrefs.GetInt("CfgSound", 1);
@@ -150,14 +150,14 @@ public class LANROREX_Sound : MonoBehaviour
 
         AudioClip acResult;
 
-        if (dAudioSources.ContainsKey(_sSoundName))
+        if (dAudioClips.ContainsKey(_sSoundName))
         {
-            acResult = dAudioSources[_sSoundName];
+            acResult = dAudioClips[_sSoundName];
         }
         else
         {
             Debug.LogWarning("SOUND NOT REGISTERED : " + _sSoundName);
-            acResult = dAudioSources["_default"];
+            acResult = dAudioClips["_default"];
         }
 
         return acResult;
@@ -166,7 +166,7 @@ public class LANROREX_Sound : MonoBehaviour
     // contains the sound name
     public bool Contains(string _sSoundName)
     {
-        return dAudioSources.ContainsKey(_sSoundName);
+        return dAudioClips.ContainsKey(_sSoundName);
     }
 
 

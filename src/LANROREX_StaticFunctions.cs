@@ -91,13 +91,13 @@ public class LANROREX_StaticFunctions : MonoBehaviour
     /// <param name="_lList">_l list.</param>
     public static float GetMinValueInList(List<float> _lList)
     {
-        float _fResult = _lList[0];
-        foreach (float _fCurValue in _lList)
+        float fResult = _lList[0];
+        foreach (float fCurValue in _lList)
         {
-            if (_fCurValue < _fResult)
-                _fResult = _fCurValue;
+            if (fCurValue < fResult)
+                fResult = fCurValue;
         }
-        return _fResult;
+        return fResult;
     }
 
     /// <summary>

@@ -233,22 +233,22 @@ public class WebServices : MonoBehaviour
     public void SendScore(int score, string mail)
     {
         Dictionary<string ,object> jsonsend = new Dictionary<string, object>();
-        jsonsend.Add(highScoreUrl,score);
+        jsonsend.Add("score",score);
         jsonsend.Add("mail",mail);
         
         string json = Json.Serialize(jsonsend);
         
         Debug.Log(json);
         
-        WWWForm score1 = new WWWForm();
+        WWWForm scoreForm = new WWWForm();
         string newjson = RijndaelManaged_Example.RijndaelExample.Encrypt(json);
         
         
-        score1.AddField("endGame",newjson);
+        scoreForm.AddField("endGame",newjson);
         Debug.Log(newjson);
         
         Post post = new Post ();
-        post.form = score1;
+        post.form = scoreForm;
         post.url = serverUrl + highScoreUrl;
         StartCoroutine(SendScore(post));
     }
