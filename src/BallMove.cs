@@ -73,7 +73,7 @@ public class BallMove : MonoBehaviour
         if (!bVariablesInit)
         {
             bVariablesInit = true;
-            vIdentity = new Vector3(1, 1, 1);
+            vIdentity = Vector3.one;
             rgBallBody = rigidbody;
             myTransform = transform;
             vInitPos = myTransform.position;
@@ -88,7 +88,7 @@ public class BallMove : MonoBehaviour
         bForceAddZ = false;
         StateMethod = EnterWaitForShoot;
         myTransform.position = vInitPos;
-        ballTransform.localScale = 0.88f * new Vector3(1, 1, 1);
+        ballTransform.localScale = 0.88f * vIdentity;
         rgBallBody.velocity = Vector3.zero;
         rgBallBody.angularVelocity = Vector3.zero;
         rgBallBody.WakeUp();

@@ -28,7 +28,7 @@ public class GUI_Base : MonoBehaviour
     protected bool bIsAwaken = false;// true when the GUI has been awaken
 
     protected TweenPosition scrptTween = null;// for gui tween animations
-    protected Vector3 vGUIOffSetFOrTween = new Vector3(0, 0, 0);// to offset the gui for tween on the screen
+    protected Vector3 vGUIOffSetFOrTween = Vector3.zero;// to offset the gui for tween on the screen
     protected UIRoot scrptRoot; // Script for the uiRoot
     protected GUI_Waiter scrptGUIWaiter = null;// script for the waiter
     protected Camera curCam = null;// current camera connected with the Gui
@@ -194,7 +194,7 @@ public class GUI_Base : MonoBehaviour
 
         transform.parent = _camCamera.transform;
 
-        transform.localScale = new Vector3(1, 1, 1);
+        transform.localScale = Vector3.one;
         curCam = _camCamera;
 
         SetCameraForUI(_camCamera);

@@ -196,7 +196,7 @@ public class GUI_Ranking : GUI_Base
     private void InitCellWithPlayerScore(GUI_CellRanking _cell, PlayerScore _playerScore, bool _bIsCurPlayer)
     {
         _cell.transform.parent = this.grid.transform;
-        _cell.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        _cell.transform.localScale = Vector3.one;
         NGUITools.SetActive(_cell.gameObject, true);
 
         _cell.SetInfos(_bIsCurPlayer, _playerScore);
