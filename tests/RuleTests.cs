@@ -1,4 +1,4 @@
-// Tests of the rules the jobs rest on: voice lines by hit point, the final score and speed bonus,
+// Tests of the rules the game rests on: voice lines by hit point, the final score and speed bonus,
 // the quiz's choice of questions, the daily count by date, the time format and the rank helpers.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// One test a job (shared/PLAN.md), through the start's own scenes and commands.
+// One test for each thing the game does, through the start's own scenes and commands.
 using System;
 using System.IO;
 using System.Linq;
@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
     static void Shown(string _sScreen, string _sName)
     {
