@@ -31,7 +31,7 @@ public class GUI_Waiter : GUI_Base
             _scrptPreviousGUI.DisableButtons();
         }
 
-        this.scrptTimeOut = base.gameObject.AddComponent<TWEAK_WaiterTimeOut>();
+        this.scrptTimeOut = gameObject.AddComponent<TWEAK_WaiterTimeOut>();
 
         this.scrptTimeOut.ActivateTimeOut(this, _fTimeOut);
     }

@@ -33,7 +33,7 @@ public class GameManager : MonoBehaviour
 
     public float timeToWait = 1f;
 
-    GameManager.States state;
+    States state;
 
     private int iCurDifficulty;
 
@@ -79,7 +79,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    GameManager.States State
+    States State
     {
         get
         {
